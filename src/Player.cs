@@ -68,7 +68,7 @@ public class Player : MonoBehaviour
         if (transform.CompareTag("Player"))
         {
             isInputPlayer = true;
-            opponent = Controller.GameController.instance.player2Script.transform;
+            opponent = (playerNumber == 1 ? Controller.GameController.instance.player2Script : Controller.GameController.instance.player1Script).transform;
         }
         else
         {
@@ -426,6 +426,8 @@ public class Player : MonoBehaviour
                 health -= opponentScript.superHitAmount[1];
                 rBody.AddRelativeForce(transform.right * superForce.y, ForceMode2D.Impulse);
             }
+
+            opponentScript.UpdatePower(Controller.GameController.instance.powerIncreaseRate);
         }
         else
         {
@@ -468,10 +470,17 @@ public class Player : MonoBehaviour
 
         if (gameObject.CompareTag("Player"))
         {
-            // The tag decides the result: a Player winning calls GameWin, otherwise GameOver; both
-            // slow time to 0.3.
+            // The tag decides the result: a Player winning calls GameWin (with its number in a
+            // two-player fight), otherwise GameOver; both slow time to 0.3.
             Time.timeScale = 0.3f;
-            Controller.GameController.instance.GameWin();
+            if (Controller.GameController.instance.multiPlayer)
+            {
+                Controller.GameController.instance.GameWin(playerNumber);
+            }
+            else
+            {
+                Controller.GameController.instance.GameWin();
+            }
         }
         else
         {
@@ -497,6 +506,10 @@ public class Player : MonoBehaviour
         if (col.CompareTag("HeadCollider"))
         {
             isHeadGrounded = true;
+        }
+        else if ((col.name.Contains("Attack") || col.name.Contains("Super")) && col.GetComponentInParent<Player>() != this)
+        {
+            TakeHit(col.gameObject);
         }
     }
 
@@ -565,6 +578,11 @@ public class Player : MonoBehaviour
             GameController.instance.uiControl.UpdatePlayerPower(power, power + powerAmount, playerNumber);
 
             power += powerAmount;
+
+            if (power >= 100)
+            {
+                EnableSuper();
+            }
         }
     }
 }

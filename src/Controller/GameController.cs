@@ -141,6 +141,7 @@ namespace Controller
             uiControl = GameObject.Find("UIControl").GetComponent<UIController>();
             audioMan = GameObject.Find("AudioManager").GetComponent<AudioManager>();
 
+            multiPlayer = SceneManager.GetActiveScene().name.Contains("PlayerVSPlayer");
             levelTimerEnabled = false;
             curCountdownTimer = 0f;
 
@@ -214,8 +215,7 @@ namespace Controller
             player1Script = GameObject.Find("Player").GetComponent<Player>();
             if (multiPlayer)
             {
-                // In multiplayer both references point to the first object named "Player".
-                player2Script = GameObject.Find("Player").GetComponent<Player>();
+                player2Script = GameObject.Find("Player2").GetComponent<Player>();
             }
             else
             {
@@ -232,7 +232,7 @@ namespace Controller
             player1Script = GameObject.Find("Player").GetComponent<Player>();
             if (multiPlayer)
             {
-                player2Script = GameObject.Find("Player").GetComponent<Player>();
+                player2Script = GameObject.Find("Player2").GetComponent<Player>();
             }
             else
             {

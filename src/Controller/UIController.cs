@@ -451,7 +451,7 @@ namespace Controller
         }
         /// <summary>
         /// Flips MUTE between 0 and 1; any non-zero value counts as muted and becomes 0. Only
-        /// audioMan's two audio sources are muted or unmuted.
+        /// audioMan's two audio sources are muted or unmuted. The choice is kept in pref "Mute".
         /// </summary>
         public void SoundOnOff()
         {
@@ -485,6 +485,7 @@ namespace Controller
                 GameController.instance.audioMan.this_audioSrc.mute = false;
                 GameController.instance.audioMan.crowd_audioSrc.mute = false;
             }
+            PlayerPrefs.SetInt("Mute", GameController.MUTE);
         }
         #endregion
 
