@@ -146,10 +146,8 @@ public static class Scenes
 
         Player player = fighter.AddComponent<Player>();
         player.playerNumber = number;
-        player.playerName = name;
         player.rBody = body;
         player.animCntrl = fighter.AddComponent<Animator>();
-        player.thisSprite = fighter.AddComponent<SpriteRenderer>();
         player.hitParticle = Make("HitParticle", fighter.transform, false);
         player.jumpSpeed = 400f;
         player.attackHitAmount = new[] { 10, 15 };

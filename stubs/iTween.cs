@@ -8,7 +8,6 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear,
         easeInCubic,
         easeInOutExpo
     }
@@ -37,7 +36,7 @@ public class iTween : MonoBehaviour
         elapsed += Time.deltaTime;
         float t = Math.Min(1f, elapsed / (float)args["time"]);
         float from = (float)args["from"];
-        float value = from + ((float)args["to"] - from) * Ease(args["easetype"] as EaseType? ?? EaseType.linear, t);
+        float value = t >= 1f ? (float)args["to"] : from + ((float)args["to"] - from) * Ease((EaseType)args["easetype"], t);
         ((GameObject)args["onupdatetarget"]).SendMessage((string)args["onupdate"], value);
         if (t >= 1f)
         {
@@ -47,18 +46,14 @@ public class iTween : MonoBehaviour
 
     private static float Ease(EaseType ease, float t)
     {
-        switch (ease)
+        if (ease == EaseType.easeInCubic)
         {
-            case EaseType.easeInCubic:
-                return t * t * t;
-            case EaseType.easeInOutExpo:
-                if (t <= 0f || t >= 1f)
-                {
-                    return t;
-                }
-                return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2f : (2f - (float)Math.Pow(2, -20 * t + 10)) / 2f;
-            default:
-                return t;
+            return t * t * t;
         }
+        if (t <= 0f)
+        {
+            return 0f;
+        }
+        return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2f : (2f - (float)Math.Pow(2, -20 * t + 10)) / 2f;
     }
 }

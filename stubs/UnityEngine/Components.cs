@@ -95,7 +95,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float mass = 1f;
         public float drag;
-        public float gravityScale = 1f;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {

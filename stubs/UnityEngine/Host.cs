@@ -231,7 +231,7 @@ namespace UnityEngine
             List<BoxCollider2D> boxes = active.SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(b => b.enabled).ToList();
             foreach (Rigidbody2D body in active.SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
             {
-                body.velocity.y -= gravity * body.gravityScale * dt;
+                body.velocity.y -= gravity * dt;
                 body.transform.position += (Vector3)(body.velocity * dt);
                 body.velocity *= 1f / (1f + body.drag * dt);
                 foreach (BoxCollider2D own in boxes.Where(b => !b.isTrigger && b.attachedRigidbody == body))
