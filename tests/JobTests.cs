@@ -49,6 +49,15 @@ public class JobTests
 
     private static bool Heard(AudioClip clip) => AudioSource.played.Contains(clip);
 
+    /// <summary>What every round's end shows: its panel and sound, both fighters frozen, the timer stopped, one ad asked for.</summary>
+    private static void AssertRoundOver(GameObject panel, AudioClip sound, Player one, Player two)
+    {
+        Assert.True(panel.activeSelf && !ui.moveActionPanel.activeSelf);
+        Assert.True(Heard(sound));
+        Assert.False(one.enabled || two.enabled || game.levelTimerEnabled);
+        Assert.Equal(1, AdsController.interstitialRequests);
+    }
+
     [Fact]
     public void J1_LaunchShowsTheMainMenuWithOneGameController()
     {
@@ -352,11 +361,8 @@ public class JobTests
         Host.Run(0.7f);
         Assert.True(ai.animCntrl.GetBool("lost") && player.animCntrl.GetBool("win"));
         Assert.Equal(0.3f, Time.timeScale);
-        Assert.True(ui.gameWinPanel.activeSelf && !ui.moveActionPanel.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("char5"));
-        Assert.True(Heard(game.audioMan.gameOverHighScore));
-        Assert.False(player.enabled || ai.enabled || game.levelTimerEnabled);
-        Assert.Equal(1, AdsController.interstitialRequests);
+        AssertRoundOver(ui.gameWinPanel, game.audioMan.gameOverHighScore, player, ai);
     }
 
     [Fact]
@@ -367,10 +373,8 @@ public class JobTests
         StandClose(player, ai);
         Host.Run(5f);
         Assert.True(player.animCntrl.GetBool("lost") && ai.animCntrl.GetBool("win"));
-        Assert.True(ui.gameOverPanel.activeSelf && !ui.gameWinPanel.activeSelf);
-        Assert.True(Heard(game.audioMan.gameOverLowScore));
-        Assert.False(player.enabled || ai.enabled || game.levelTimerEnabled);
-        Assert.Equal(1, AdsController.interstitialRequests);
+        Assert.False(ui.gameWinPanel.activeSelf);
+        AssertRoundOver(ui.gameOverPanel, game.audioMan.gameOverLowScore, player, ai);
     }
 
     [Fact]
@@ -383,10 +387,7 @@ public class JobTests
 
         game.curCountdownTimer = 59.99f;
         Host.Run(0.1f);
-        Assert.True(ui.gameDrawPanel.activeSelf);
-        Assert.True(Heard(game.audioMan.gameOverLowScore));
-        Assert.False(player.enabled || ai.enabled || game.levelTimerEnabled);
-        Assert.Equal(1, AdsController.interstitialRequests);
+        AssertRoundOver(ui.gameDrawPanel, game.audioMan.gameOverLowScore, player, ai);
     }
 
     [Fact]

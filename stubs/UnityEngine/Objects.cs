@@ -184,8 +184,13 @@ namespace UnityEngine
             }
             set
             {
-                Vector3 offset = parent == null ? value : value - parent.position;
-                localPosition = parent == null ? value : new Vector3(offset.x * parent.sign, offset.y, offset.z);
+                if (parent == null)
+                {
+                    localPosition = value;
+                    return;
+                }
+                Vector3 offset = value - parent.position;
+                localPosition = new Vector3(offset.x * parent.sign, offset.y, offset.z);
             }
         }
 
