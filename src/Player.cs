@@ -176,9 +176,7 @@ public class Player : MonoBehaviour
             }
             else
             {
-                attacks[0] = false;
-                attacks[1] = false;
-                attacks[2] = false;
+                HandleAttackBlock();
             }
             
         }
@@ -398,13 +396,13 @@ public class Player : MonoBehaviour
 
         opponentScript = opponentAttack.GetComponentInParent<Player>();
 
+        prevHealth = health;
+
         // A block only stops damage; the hit effect and HitEnd still run.
         if (!animCntrl.GetBool("block"))
         {
             Controller.GameController.instance.audioMan.PlayHitSound();
             animCntrl.SetTrigger("hit");
-
-            prevHealth = health;
 
             if (opponentAttack.name.Contains("Attack1"))
             {
@@ -447,8 +445,8 @@ public class Player : MonoBehaviour
         Controller.GameController.instance.uiControl.UpdatePlayerHealth(prevHealth, health, playerNumber);
 
         // opponentScript comes from the last TakeHit, so defeat is credited to whoever landed that
-        // hit.
-        if (health <= 0)
+        // hit; only the first HitEnd to find health at 0 ends the round.
+        if (health <= 0 && !animCntrl.GetBool("lost"))
         {
             animCntrl.SetBool("lost", true);
             opponentScript.Win();

@@ -257,14 +257,17 @@ public class JobTests
     {
         (Player player, Player ai) = StartFight(player2: 3);
         float restY = ai.transform.position.y;
-        bool attacked = false, jumped = false;
+        bool jumped = false;
+        int held = 0, longestHeld = 0;
         for (int frame = 0; frame < 400; frame++)
         {
             Host.Step();
-            attacked |= ai.animCntrl.GetBool("attack1") || ai.animCntrl.GetBool("attack2") || ai.animCntrl.GetBool("block");
+            held = ai.animCntrl.GetBool("attack1") || ai.animCntrl.GetBool("attack2") || ai.animCntrl.GetBool("block") ? held + 1 : 0;
+            longestHeld = Math.Max(longestHeld, held);
             jumped |= ai.transform.position.y > restY + 0.1f;
         }
-        Assert.True(attacked && jumped);
+        Assert.True(jumped);
+        Assert.True(longestHeld * Host.frameStep >= ai.attackRate - Host.frameStep);
         Assert.True(Mathf.Abs(ai.transform.position.x - player.transform.position.x) <= ai.attackDistanceAI + 0.5f);
         Assert.True(player.health < 100);
 

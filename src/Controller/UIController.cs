@@ -107,7 +107,7 @@ namespace Controller
             {
                 player2Health.fillOrigin = 1;
                 Hashtable hash = iTween.Hash("from", prevHealth * 1f, "to", health * 1f, "time", 0.5f, "onupdate", "TweenHealth2", "onupdatetarget", gameObject, "easetype", iTween.EaseType.easeInOutExpo);
-                iTween.ValueTo(player1Health.gameObject, hash);
+                iTween.ValueTo(player2Health.gameObject, hash);
             }
         }
 
