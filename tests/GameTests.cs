@@ -1,5 +1,5 @@
-// One test a job of ../shared/JOBS.md, through the start's scenes and the engine stand-in's frames,
-// then the rules and branches those jobs rest on.
+// One test for each thing a player does, through the start's scenes and the engine stand-in's
+// frames, then the rules and branches those rest on.
 using System;
 using System.Linq;
 using Controller;
@@ -12,7 +12,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     private static GameController game => GameController.instance;
     private static UIController ui => GameController.instance.uiControl;
@@ -59,7 +59,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_LaunchShowsTheMainMenuWithOneGameController()
+    public void LaunchShowsTheMainMenuWithOneGameController()
     {
         Scenes.Boot();
         PlayerPrefs.SetInt("Mute", 1);
@@ -84,7 +84,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_HelpAndAboutPanelsOpenAndCloseWithAClick()
+    public void HelpAndAboutPanelsOpenAndCloseWithAClick()
     {
         Scenes.Launch();
         ui.ShowHelpPanel();
@@ -98,7 +98,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_PickingPlayerOneShowsItAndPicksAnotherForTheAI()
+    public void PickingPlayerOneShowsItAndPicksAnotherForTheAI()
     {
         Scenes.Launch();
         ui.ShowCharSelPanel();
@@ -120,7 +120,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_TheAITakesTheFirstLockedCharacterOtherThanPlayerOnes()
+    public void TheAITakesTheFirstLockedCharacterOtherThanPlayerOnes()
     {
         Scenes.Launch();
         game.unlockedCharacters[1] = 0;
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_SoundOffMutesAndHoldsAfterGoingBackToTheMenu()
+    public void SoundOffMutesAndHoldsAfterGoingBackToTheMenu()
     {
         Scenes.Launch();
         ui.SoundOnOff();
@@ -158,7 +158,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_SinglePlayerFightStartsAfterReadyAndFight()
+    public void SinglePlayerFightStartsAfterReadyAndFight()
     {
         Scenes.Launch();
         ui.SelectPlayer1(1);
@@ -191,7 +191,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_TwoPlayerFightHasTwoInputFightersFacingEachOtherAndNamesTheWinner()
+    public void TwoPlayerFightHasTwoInputFightersFacingEachOtherAndNamesTheWinner()
     {
         (Player one, Player two) = StartFight("PlayerVSPlayer", player2: 4);
         Assert.True(game.multiPlayer);
@@ -218,7 +218,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_InputMovesJumpsAttacksAndBlocks()
+    public void InputMovesJumpsAttacksAndBlocks()
     {
         (Player one, _) = StartFight("PlayerVSPlayer");
         float x = one.transform.position.x;
@@ -253,7 +253,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_TheAIWalksUpAttacksJumpsAndUsesItsSuper()
+    public void TheAIWalksUpAttacksJumpsAndUsesItsSuper()
     {
         (Player player, Player ai) = StartFight(player2: 3);
         float restY = ai.transform.position.y;
@@ -281,7 +281,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_AnAttackHitsTheOtherFighterOnceAndItsHealthBarFollows()
+    public void AnAttackHitsTheOtherFighterOnceAndItsHealthBarFollows()
     {
         (Player one, Player two) = StartFight("PlayerVSPlayer");
         StandClose(one, two);
@@ -302,7 +302,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_ABlockingFighterTakesNoDamage()
+    public void ABlockingFighterTakesNoDamage()
     {
         (Player one, Player two) = StartFight("PlayerVSPlayer");
         StandClose(one, two);
@@ -317,7 +317,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_LandedHitsFillPowerAndOpenASuperWindow()
+    public void LandedHitsFillPowerAndOpenASuperWindow()
     {
         (Player one, Player two) = StartFight("PlayerVSPlayer");
         StandClose(one, two);
@@ -338,7 +338,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_ASuperLungesAtTheOpponentAndEmptiesPower()
+    public void ASuperLungesAtTheOpponentAndEmptiesPower()
     {
         (Player one, Player two) = StartFight("PlayerVSPlayer");
         StandClose(one, two);
@@ -355,7 +355,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_KnockingOutTheAIWinsAndUnlocksItsCharacters()
+    public void KnockingOutTheAIWinsAndUnlocksItsCharacters()
     {
         (Player player, Player ai) = StartFight(player2: 4);
         ai.health = 10;
@@ -369,7 +369,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_TheAIKnockingOutThePlayerLoses()
+    public void TheAIKnockingOutThePlayerLoses()
     {
         (Player player, Player ai) = StartFight();
         player.health = 10;
@@ -381,7 +381,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_TheTimerCountsDownAndEndsInADraw()
+    public void TheTimerCountsDownAndEndsInADraw()
     {
         (Player player, Player ai) = StartFight();
         game.curCountdownTimer = 12.3f;
@@ -394,7 +394,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_EscapePausesTheFightAndQuitsFromTheMenu()
+    public void EscapePausesTheFightAndQuitsFromTheMenu()
     {
         StartFight();
         Input.SetKey(KeyCode.Escape, true);
@@ -420,7 +420,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_RestartReloadsTheFightAndBackToMenuClearsTheSelection()
+    public void RestartReloadsTheFightAndBackToMenuClearsTheSelection()
     {
         (Player player, _) = StartFight();
         player.health = 40;
@@ -441,7 +441,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_AShadowFollowsItsFighterAndShrinksAsItRises()
+    public void AShadowFollowsItsFighterAndShrinksAsItRises()
     {
         (Player one, _) = StartFight("PlayerVSPlayer");
         Shadow shadow = GameObject.Find("Player1Shadow").GetComponent<Shadow>();
@@ -455,7 +455,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_TheBackgroundFillsTheViewWidth()
+    public void TheBackgroundFillsTheViewWidth()
     {
         Scenes.Launch();
         Vector3 scale = GameObject.Find("Background").transform.localScale;
@@ -464,7 +464,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_AnIOSAdRequestPassesWhatIsSet()
+    public void AnIOSAdRequestPassesWhatIsSet()
     {
         AdRequest request = new AdRequest
         {
