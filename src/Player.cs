@@ -68,13 +68,13 @@ public class Player : MonoBehaviour
         if (transform.CompareTag("Player"))
         {
             isInputPlayer = true;
-            opponent = (playerNumber == 1 ? Controller.GameController.instance.player2Script : Controller.GameController.instance.player1Script).transform;
+            opponent = (playerNumber == 1 ? GameController.instance.player2Script : GameController.instance.player1Script).transform;
         }
         else
         {
             isInputPlayer = false;
             attackTimerAISel = Random.Range(attackTimerAIRange.x, attackTimerAIRange.y);
-            opponent = Controller.GameController.instance.player1Script.transform;
+            opponent = GameController.instance.player1Script.transform;
         }
 
         boxCol = transform.GetChild(0).GetComponent<BoxCollider2D>();
@@ -191,12 +191,12 @@ public class Player : MonoBehaviour
         {
             if (Random.Range(0, 2) == 0)
             {
-                Controller.GameController.instance.audioMan.PlaySuperSound(Controller.GameController.instance.selectedPlayer2);
+                GameController.instance.audioMan.PlaySuperSound(GameController.instance.selectedPlayer2);
                 Super1();
             }
             else
             {
-                Controller.GameController.instance.audioMan.PlaySuperSound(Controller.GameController.instance.selectedPlayer2);
+                GameController.instance.audioMan.PlaySuperSound(GameController.instance.selectedPlayer2);
                 Super2();
             }
         }
@@ -401,7 +401,7 @@ public class Player : MonoBehaviour
         // A block only stops damage; the hit effect and HitEnd still run.
         if (!animCntrl.GetBool("block"))
         {
-            Controller.GameController.instance.audioMan.PlayHitSound();
+            GameController.instance.audioMan.PlayHitSound();
             animCntrl.SetTrigger("hit");
 
             if (opponentAttack.name.Contains("Attack1"))
@@ -425,11 +425,11 @@ public class Player : MonoBehaviour
                 rBody.AddRelativeForce(transform.right * superForce.y, ForceMode2D.Impulse);
             }
 
-            opponentScript.UpdatePower(Controller.GameController.instance.powerIncreaseRate);
+            opponentScript.UpdatePower(GameController.instance.powerIncreaseRate);
         }
         else
         {
-            Controller.GameController.instance.audioMan.PlayBlockSound();
+            GameController.instance.audioMan.PlayBlockSound();
         }
 
         HitEffect();
@@ -442,7 +442,7 @@ public class Player : MonoBehaviour
 
     public void HitEnd()
     {
-        Controller.GameController.instance.uiControl.UpdatePlayerHealth(prevHealth, health, playerNumber);
+        GameController.instance.uiControl.UpdatePlayerHealth(prevHealth, health, playerNumber);
 
         // opponentScript comes from the last TakeHit, so defeat is credited to whoever landed that
         // hit; only the first HitEnd to find health at 0 ends the round.
@@ -471,19 +471,19 @@ public class Player : MonoBehaviour
             // The tag decides the result: a Player winning calls GameWin (with its number in a
             // two-player fight), otherwise GameOver; both slow time to 0.3.
             Time.timeScale = 0.3f;
-            if (Controller.GameController.instance.multiPlayer)
+            if (GameController.instance.multiPlayer)
             {
-                Controller.GameController.instance.GameWin(playerNumber);
+                GameController.instance.GameWin(playerNumber);
             }
             else
             {
-                Controller.GameController.instance.GameWin();
+                GameController.instance.GameWin();
             }
         }
         else
         {
             Time.timeScale = 0.3f;
-            Controller.GameController.instance.GameOver();
+            GameController.instance.GameOver();
         }
     }
 
