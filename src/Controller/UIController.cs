@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Controller;
 
 namespace Controller
 {
@@ -84,7 +83,7 @@ namespace Controller
             // Shows whole seconds left, rounded up: COUNTDOWNTIMER 60 and curCountdownTimer 12.3
             // give 47.7, shown as 48. The "####" format prints no digits for zero, so the label
             // goes blank when the count reaches zero.
-            levelTimerText.text = (Mathf.Ceil((GameController.instance.COUNTDOWNTIMER - GameController.instance.curCountdownTimer))).ToString("####");
+            levelTimerText.text = Mathf.Ceil(GameController.instance.COUNTDOWNTIMER - GameController.instance.curCountdownTimer).ToString("####");
         }
         #region Life and Power Management
         /// <summary>
@@ -137,22 +136,22 @@ namespace Controller
         /// </summary>
         void TweenHealth1(float newValue)
         {
-            player1Health.fillAmount = (newValue*1f)/100;
+            player1Health.fillAmount = newValue/100;
         }
 
         void TweenHealth2(float newValue)
         {
-            player2Health.fillAmount = (newValue*1f)/100;
+            player2Health.fillAmount = newValue/100;
         }
 
         void TweenPower1(float newValue)
         {
-            player1Power.fillAmount = (newValue*1f)/100;
+            player1Power.fillAmount = newValue/100;
         }
 
         void TweenPower2(float newValue)
         {
-            player2Power.fillAmount = (newValue*1f)/100;
+            player2Power.fillAmount = newValue/100;
         }
 
         #endregion
