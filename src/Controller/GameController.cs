@@ -100,14 +100,14 @@ namespace Controller
         }
 
         /// <summary>
-        /// Returns start..start+end-1 without thisNum; with end = 5 and thisNum = 2 it picks from
-        /// 0, 1, 3, 4.
+        /// Returns start..start+count-1 without thisNum; with count = 5 and thisNum = 2 it picks
+        /// from 0, 1, 3, 4.
         /// </summary>
-        private int SelectRandomWithoutThis(int start, int end, int thisNum)
+        private int SelectRandomWithoutThis(int start, int count, int thisNum)
         {
             System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
 
-            for (int i = 0; i < end; i++)
+            for (int i = 0; i < count; i++)
             {
                 list.Add(start + i);
             }
